@@ -162,6 +162,9 @@ namespace tests
 			byte[] _data;
 			_plugin.SaveToArray(out _data);
 
+			// Konten stehen nebeneinander unter project
+			XElement _root = XDocument.Load(new MemoryStream(_data)).Root;
+			Assert.Equal(2, _root.Elements("account").Count());
 			CConfigEmail _loaded = NewPlugin();
 			_loaded.LoadFromArray(_data);
 			Assert.Equal("30", _loaded.Interval.GetInterval());

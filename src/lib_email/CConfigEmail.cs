@@ -479,6 +479,7 @@ namespace plugin_email
 						_writer.WriteAttributeString("port", _account.Port.ToString());
 						_writer.WriteAttributeString("ssl", _account.SSL.ToString());
 						_writer.WriteAttributeString("login", _account.Login);
+						_writer.WriteEndElement();
 					}
 				}
 				_writer.WriteEndElement();
