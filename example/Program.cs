@@ -49,6 +49,9 @@ namespace example
 				Console.WriteLine("  " + _link.ID + " " + _link.Text);
 			}
 
+			string _help = Path.Combine(Path.GetDirectoryName(typeof(CConfigEmail).Assembly.Location), _plugin.GetHelpTopic());
+			Console.WriteLine("Hilfe: " + _help + (File.Exists(_help) ? " (vorhanden)" : " (fehlt)"));
+
 			byte[] _data;
 			_plugin.SaveToArray(out _data);
 			Console.WriteLine("Projektdaten:");

@@ -176,6 +176,13 @@ namespace tests
 		}
 
 		[Fact]
+		public void HelpTopicBesideAssembly()
+		{
+			string _dir = Path.GetDirectoryName(typeof(CConfigEmail).Assembly.Location);
+			Assert.True(File.Exists(Path.Combine(_dir, _plugin.GetHelpTopic())));
+		}
+
+		[Fact]
 		public void ProjectDataWithoutIntervalLogsError()
 		{
 			TextWriter _error = Console.Error;
