@@ -29,10 +29,10 @@ namespace tests
 			return _new;
 		}
 
-		private static List<CGridField> NodeFields(CConfigEmail _on)
+		private List<CGridField> NodeFields()
 		{
 			CGridFields _fields = new CGridFields();
-			_on.OnSelectNode(_fields);
+			_plugin.OnSelectNode(_fields);
 			return _fields.Fields;
 		}
 
@@ -51,7 +51,7 @@ namespace tests
 		[Fact]
 		public void NodeSettings()
 		{
-			List<CGridField> _fields = NodeFields(_plugin);
+			List<CGridField> _fields = NodeFields();
 			Assert.Equal(new[] { "#interval", "#userdefine", "#KO1", "#KO2", "#KO3", "#KO4", "#KO5" }, _fields.Select(_f => _f.Caption));
 			Assert.Equal(5, ((CGridFieldList)_fields[0]).Items.Length);
 			Assert.True(_fields[0].Visible && _fields[1].Visible);
@@ -63,7 +63,7 @@ namespace tests
 		{
 			CPluginListItem _child = _plugin.CreateChild();
 			List<CGridField> _accountFields = ChildFields(_child);
-			List<CGridField> _fields = NodeFields(_plugin);
+			List<CGridField> _fields = NodeFields();
 			_fields[1].Value = "True";
 			Assert.All(_fields.Skip(2), _f => Assert.True(_f.Visible));
 			Assert.All(_accountFields, _f => Assert.False(_f.Visible));
@@ -128,8 +128,9 @@ namespace tests
 		{
 			CPluginListItem _child = _plugin.CreateChild();
 			ChildFields(_child)[1].Value = new CPluginLinkCObject { ID = 1001, Text = "Mail Büro" };
-			NodeFields(_plugin)[2].Value = new CPluginLinkCObject { ID = 1001, Text = "Mail Büro" };
-			NodeFields(_plugin)[6].Value = new CPluginLinkCObject { ID = 1002, Text = "Mail Privat" };
+			List<CGridField> _node = NodeFields();
+			_node[2].Value = new CPluginLinkCObject { ID = 1001, Text = "Mail Büro" };
+			_node[6].Value = new CPluginLinkCObject { ID = 1002, Text = "Mail Privat" };
 			List<CPluginLink> _links = new List<CPluginLink>();
 			_plugin.GetLinks(ref _links);
 			Assert.Equal(new CPluginLink[] { _plugin.KO1, _plugin.KO2, _plugin.KO3, _plugin.KO4, _plugin.KO5, ((CEmailAccount)_child.Tag).KO }, _links);
@@ -144,7 +145,7 @@ namespace tests
 		[Fact]
 		public void ProjectData()
 		{
-			List<CGridField> _node = NodeFields(_plugin);
+			List<CGridField> _node = NodeFields();
 			_node[0].Value = ((CGridFieldList)_node[0]).Items[3];
 			_plugin.KO1.ID = 1002;
 			_plugin.KO2.ID = 4711;
