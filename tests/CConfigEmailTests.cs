@@ -154,7 +154,7 @@ namespace tests
 			_a.AccountName = "Büro";
 			_a.KO.ID = 1001;
 			_a.Server = "pop.example.com";
-			_a.Port = 1110;
+			_a.Port = 50000;
 			_a.Login = "buero";
 			_b.AccountName = "Privat";
 			_b.KO.ID = 4711;
@@ -173,7 +173,7 @@ namespace tests
 			Assert.Equal(new[] { 1002, 0, 0 }, new[] { _loaded.KO1.ID, _loaded.KO2.ID, _loaded.KO3.ID });
 			Assert.Equal(new[] { "Mail Privat", "?", "?" }, new[] { _loaded.KO1.Text, _loaded.KO2.Text, _loaded.KO3.Text });
 			Func<CEmailAccount, string> _text = _x => string.Join("|", _x.AccountName, _x.KO.ID, _x.KO.Text, _x.ProtocolType, _x.Server, _x.Port, _x.SSL, _x.Login);
-			Assert.Equal(new[] { "Büro|1001|Mail Büro|POP3|pop.example.com|1110|False|buero", "Privat|0|?|IMAP||993|True|" }, Accounts(_loaded).Select(_text));
+			Assert.Equal(new[] { "Büro|1001|Mail Büro|POP3|pop.example.com|50000|False|buero", "Privat|0|?|IMAP||993|True|" }, Accounts(_loaded).Select(_text));
 		}
 
 		[Fact]

@@ -604,7 +604,7 @@ namespace plugin_email
 										if (_value != null) { _account.SSL = Boolean.Parse(_value); }
 
 										_value = _reader.GetAttribute("port");
-										if (_value != null) { _account.Port = Int16.Parse(_value); }
+										if (_value != null) { _account.Port = Int32.Parse(_value); }
 
 										_account.Login = _reader.GetAttribute("login");
 
