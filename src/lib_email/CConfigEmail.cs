@@ -197,7 +197,7 @@ namespace plugin_email
 		private CGridFieldCobject myKO3 = null;
 		private CGridFieldCobject myKO4 = null;
 		private CGridFieldCobject myKO5 = null;
-		private List<CComboProtocolType> _PotocolTypeList = new List<CComboProtocolType>();
+		private List<CComboProtocolType> _ProtocolTypeList = new List<CComboProtocolType>();
 		private List<CEmailAccount> _AccountList = new List<CEmailAccount>();
 		private CGridFieldStandard myAccountName = null;
 		private CGridFieldCobject myKO = null;
@@ -273,8 +273,8 @@ namespace plugin_email
 			_ImageManager = _images;
 
 			// Listen für ComboBoxen
-			_PotocolTypeList.Add(new CComboProtocolType("POP3"));
-			_PotocolTypeList.Add(new CComboProtocolType("IMAP"));
+			_ProtocolTypeList.Add(new CComboProtocolType("POP3"));
+			_ProtocolTypeList.Add(new CComboProtocolType("IMAP"));
 
 			_IntervalList.Add(new CComboInterval(0));
 			_IntervalList.Add(new CComboInterval(5));
@@ -398,7 +398,7 @@ namespace plugin_email
 					myKO = new CGridFieldCobject(102, CQConfig.FW.Translate("#co_object"), CQConfig.FW.Translate("#info_co_object"), _account, "KO");
 					_fields.Fields.Add(myKO);
 
-					myProtocolType = new CGridFieldList(109, CQConfig.FW.Translate("#protocol_type"), CQConfig.FW.Translate("#info_protocol_type"), _PotocolTypeList.ToArray(), _account, "ProtocolType");
+					myProtocolType = new CGridFieldList(109, CQConfig.FW.Translate("#protocol_type"), CQConfig.FW.Translate("#info_protocol_type"), _ProtocolTypeList.ToArray(), _account, "ProtocolType");
 					_fields.Fields.Add(myProtocolType);
 
 					myServer = new CGridFieldStandard(110, CQConfig.FW.Translate("#server"), CQConfig.FW.Translate("#info_server"), _account, "Server");
